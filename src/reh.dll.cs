@@ -68,7 +68,8 @@ namespace Solredex.CC.RegistryHelper
             RegistryKey dlkm = root.OpenSubKey(path, true);
             if (dlkm != null)
             {
-                dlkm.CreateSubKey(itemName);
+                dlkm.CreateSubKey(itemName).Close();
+                dlkm.Close();
             }
             root.Close();
         }
@@ -84,14 +85,16 @@ namespace Solredex.CC.RegistryHelper
         {
             RegistryKey root = GetRootKey();
             string result = null;
-            RegistryKey dlkm = root.OpenSubKey(path);
-            // GetValue is read twice, once to test for null and once to convert; a value that is
-            // absent yields null rather than an empty string.
-            if (dlkm != null && dlkm.GetValue(keyname) != null)
+            using (RegistryKey dlkm = root.OpenSubKey(path))
             {
-                // Non-string values such as DWORD or multi-string come back through ToString, so a
-                // number reads as its decimal text.
-                result = dlkm.GetValue(keyname).ToString();
+                // GetValue is read twice, once to test for null and once to convert; a value that is
+                // absent yields null rather than an empty string.
+                if (dlkm != null && dlkm.GetValue(keyname) != null)
+                {
+                    // Non-string values such as DWORD or multi-string come back through ToString, so a
+                    // number reads as its decimal text.
+                    result = dlkm.GetValue(keyname).ToString();
+                }
             }
             root.Close();
             return result;
@@ -113,6 +116,7 @@ namespace Solredex.CC.RegistryHelper
             {
                 // The two-argument SetValue on a string stores it as a string value.
                 dlkm.SetValue(keyname, keyvalue);
+                dlkm.Close();
             }
             root.Close();
         }
@@ -171,10 +175,12 @@ namespace Solredex.CC.RegistryHelper
         public void DeleteRegistryValue(string path, string keyName)
         {
             RegistryKey root = GetRootKey();
-            RegistryKey dlkm = root.OpenSubKey(path, true);
             // Throws if the path or the value is missing; there is no silent fallback here, unlike
             // SetRegValue.
-            dlkm.DeleteValue(keyName);
+            using (RegistryKey dlkm = root.OpenSubKey(path, true))
+            {
+                dlkm.DeleteValue(keyName);
+            }
             root.Close();
         }
 
@@ -198,6 +204,7 @@ namespace Solredex.CC.RegistryHelper
             else
             {
                 _exit = true;
+                dlkm.Close();
             }
             root.Close();
             return _exit;
