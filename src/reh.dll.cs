@@ -65,11 +65,11 @@ namespace Solredex.CC.RegistryHelper
             RegistryKey root = GetRootKey();
             // Opened writable because CreateSubKey needs write access; if the parent path does not
             // exist, nothing is created and no error is raised.
-            RegistryKey dlkm = root.OpenSubKey(path, true);
-            if (dlkm != null)
+            RegistryKey subKey = root.OpenSubKey(path, true);
+            if (subKey != null)
             {
-                dlkm.CreateSubKey(itemName).Close();
-                dlkm.Close();
+                subKey.CreateSubKey(itemName).Close();
+                subKey.Close();
             }
             root.Close();
         }
@@ -85,15 +85,15 @@ namespace Solredex.CC.RegistryHelper
         {
             RegistryKey root = GetRootKey();
             string result = null;
-            using (RegistryKey dlkm = root.OpenSubKey(path))
+            using (RegistryKey subKey = root.OpenSubKey(path))
             {
                 // GetValue is read twice, once to test for null and once to convert; a value that is
                 // absent yields null rather than an empty string.
-                if (dlkm != null && dlkm.GetValue(keyname) != null)
+                if (subKey != null && subKey.GetValue(keyname) != null)
                 {
                     // Non-string values such as DWORD or multi-string come back through ToString, so a
                     // number reads as its decimal text.
-                    result = dlkm.GetValue(keyname).ToString();
+                    result = subKey.GetValue(keyname).ToString();
                 }
             }
             root.Close();
@@ -111,12 +111,12 @@ namespace Solredex.CC.RegistryHelper
             RegistryKey root = GetRootKey();
             // A missing key makes the write silently do nothing; this never creates the path, so
             // callers must create it first.
-            RegistryKey dlkm = root.OpenSubKey(path, true);
-            if (dlkm != null)
+            RegistryKey subKey = root.OpenSubKey(path, true);
+            if (subKey != null)
             {
                 // The two-argument SetValue on a string stores it as a string value.
-                dlkm.SetValue(keyname, keyvalue);
-                dlkm.Close();
+                subKey.SetValue(keyname, keyvalue);
+                subKey.Close();
             }
             root.Close();
         }
@@ -152,16 +152,16 @@ namespace Solredex.CC.RegistryHelper
         public void ClearRegistryItem(string path)
         {
             RegistryKey root = GetRootKey();
-            using (RegistryKey dlkm = root.OpenSubKey(path, true))
+            using (RegistryKey subKey = root.OpenSubKey(path, true))
             {
-                // A missing path leaves dlkm null, so this line throws instead of treating an
+                // A missing path leaves subKey null, so this line throws instead of treating an
                 // absent key as already empty.
-                string[] keyNames = dlkm.GetValueNames();
+                string[] keyNames = subKey.GetValueNames();
                 foreach (string keyName in keyNames)
                 {
                     // The names are read into an array first, so deleting while looping does not
                     // disturb the enumeration.
-                    dlkm.DeleteValue(keyName);
+                    subKey.DeleteValue(keyName);
                 }
             }
             root.Close();
@@ -177,9 +177,9 @@ namespace Solredex.CC.RegistryHelper
             RegistryKey root = GetRootKey();
             // Throws if the path or the value is missing; there is no silent fallback here, unlike
             // SetRegValue.
-            using (RegistryKey dlkm = root.OpenSubKey(path, true))
+            using (RegistryKey subKey = root.OpenSubKey(path, true))
             {
-                dlkm.DeleteValue(keyName);
+                subKey.DeleteValue(keyName);
             }
             root.Close();
         }
@@ -196,15 +196,15 @@ namespace Solredex.CC.RegistryHelper
             RegistryKey root = GetRootKey();
             // Opened read-only, so a key that exists but denies write access still counts as
             // present.
-            RegistryKey dlkm = root.OpenSubKey(path, false);
-            if (dlkm == null)
+            RegistryKey subKey = root.OpenSubKey(path, false);
+            if (subKey == null)
             {
                 _exit = false;
             }
             else
             {
                 _exit = true;
-                dlkm.Close();
+                subKey.Close();
             }
             root.Close();
             return _exit;
