@@ -192,22 +192,22 @@ namespace Solredex.CC.RegistryHelper
         /// <returns>true存在false不存在</returns>
         public bool IsRegeditExit(string path)
         {
-            bool _exit = false;
+            bool exists = false;
             RegistryKey root = GetRootKey();
             // Opened read-only, so a key that exists but denies write access still counts as
             // present.
             RegistryKey subKey = root.OpenSubKey(path, false);
             if (subKey == null)
             {
-                _exit = false;
+                exists = false;
             }
             else
             {
-                _exit = true;
+                exists = true;
                 subKey.Close();
             }
             root.Close();
-            return _exit;
+            return exists;
         }
     }
 
